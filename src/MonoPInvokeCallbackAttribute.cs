@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Only the name is matched. The constructor argument is not stored.
+/// </summary>
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class MonoPInvokeCallbackAttribute : Attribute
+{
+    public MonoPInvokeCallbackAttribute(Type type)
+    {
+
+    }
+}
