@@ -157,7 +157,7 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour script)
 		{
-			return script.enabled && script.gameObject.activeInHierarchy && Scene.Contains(script.gameObject);
+			return script.enabled && script.gameObject.activeInHierarchy;
 		}
 
 		internal static bool Has(MonoBehaviour script, string methodName)
