@@ -235,8 +235,8 @@ public static class Program
 		game.carsAiCameraRef = Enumerable.Range(0, 6).Select(i => Obj("EnemyCamPoint" + i)).ToArray();
 		game.PlayerCameraRef = Obj("PlayerCamPoint");
 		game.AiCars = new GameObject[6];
-		game.missionTime = new float[] { 90, 120, 120, 150, 150, 180, 210, 180, 210, 240, 240 };
-		game.missionTotalEnemies = new[] { 1, 2, 3, 4, 4, 5, 6, 5, 6, 6, 6 };
+		game.missionTime = new float[] { 90, 120, 120, 150, 150, 180, 210, 180, 210, 240, 240, 225, 225, 210, 210, 195, 195, 180, 180, 165 };
+		game.missionTotalEnemies = new[] { 1, 2, 3, 4, 4, 5, 6, 5, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6 };
 		game.missionObjectives = game.missionTotalEnemies.Select(n => n == 1 ? "Ram the enemy bus to pieces" : "Ram all " + n + " enemy buses to pieces").ToArray();
 		game.playerHealth = Add<Slider>("Health");
 		game.playerHealth.maxValue = 100;

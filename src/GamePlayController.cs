@@ -73,7 +73,7 @@ public class GamePlayController : MonoBehaviour {
 		objectTxt.text = missionObjectives [CurrentMission];
 
 
-		// Only missions 0 to 10 spawn cars. The code after this chain needs playerCarObj to be
+		// Missions 10 and up spawn the same cars. The code after this chain needs playerCarObj to be
 		// set. AiStartingRef, AiCars and carsAiCameraRef each need at least numberofcars entries.
 		if (CurrentMission == 0) {
 			playerCarObj = Instantiate (carsObj [playerCarIndex], PlayerStartingRef.position, PlayerStartingRef.rotation);
@@ -154,7 +154,7 @@ public class GamePlayController : MonoBehaviour {
 			AiCars [5] = Instantiate (carsAiObj [5], AiStartingRef [5].position, AiStartingRef [5].rotation);
 			numberofcars = 6;
 		}
-		else if (CurrentMission == 10) {
+		else if (CurrentMission >= 10) {
 			playerCarObj = Instantiate (carsObj [playerCarIndex], PlayerStartingRef.position, PlayerStartingRef.rotation);
 			AiCars [0] = Instantiate (carsAiObj [1], AiStartingRef [0].position, AiStartingRef [0].rotation);
 			AiCars [1] = Instantiate (carsAiObj [5], AiStartingRef [1].position, AiStartingRef [1].rotation);

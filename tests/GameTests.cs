@@ -202,6 +202,13 @@ public class GameTests
 		Assert.Equal(2, Saved("MS"));
 		Run("wait 0.05");
 		Assert.Equal("Ram all 3 enemy buses to pieces", Shown("Objective"));
+
+		PlayerPrefs.SetInt("Mission", 11);
+		Run("Game OnClickMainMenu", "wait 0.05");
+		Play(11);
+		Run("wait 36");
+		Assert.Equal("Ram all 6 enemy buses to pieces", Shown("Objective"));
+		Assert.True(Controlled("Bus0(Clone)") && Controlled("Enemy5(Clone)#3"));
 	}
 
 	[Fact]
