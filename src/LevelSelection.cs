@@ -100,7 +100,7 @@ public class LevelSelection : MonoBehaviour
     {
         Current.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
         Next.SetActive(true);
     }
     public void OnClickBack()
@@ -108,7 +108,7 @@ public class LevelSelection : MonoBehaviour
         Current.SetActive(false);
         BlackScreen.SetActive(true);
         animatedLoading.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
         Back.SetActive(true);
     }
 

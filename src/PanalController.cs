@@ -41,7 +41,7 @@ public class PanalController : MonoBehaviour
     {
         BlackScreen.SetActive(true);
 		animatedLoading.SetActive (true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255f, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.25f);
         Next.SetActive(true);
 
         // Next is shown before Current is hidden 0.1 s later, so no frame passes with neither

@@ -118,7 +118,7 @@ public class VehicalSelection : MonoBehaviour
 		Current.SetActive (false);
 		BlackScreen.SetActive (true);
 		animatedLoading.SetActive (true);
-		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 255f, 0.25f);
+		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 1f, 0.25f);
 		Next.SetActive (true);
 	}
 
@@ -127,7 +127,7 @@ public class VehicalSelection : MonoBehaviour
 		Current.SetActive (false);
 		BlackScreen.SetActive (true);
 		animatedLoading.SetActive (true);
-		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 255f, 0.25f);
+		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 1f, 0.25f);
 		Back.SetActive (true);
 	}
 		
