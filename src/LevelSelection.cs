@@ -260,28 +260,28 @@ public class LevelSelection : MonoBehaviour
         {
             loading.SetActive(true);
             PlayerPrefs.SetInt("MS", 16);
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene(1);
         }
 
         if (mission == "17")
         {
             loading.SetActive(true);
             PlayerPrefs.SetInt("MS", 17);
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene(1);
         }
 
         if (mission == "18")
         {
             loading.SetActive(true);
             PlayerPrefs.SetInt("MS", 18);
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene(1);
         }
 
         if (mission == "19")
         {
             loading.SetActive(true);
             PlayerPrefs.SetInt("MS", 19);
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene(1);
         }
     }
 }
