@@ -139,7 +139,7 @@ public class VehicalSelection : MonoBehaviour
             {
                 UnlockBtn.SetActive(false);
                 Lock.SetActive(false);
-                priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                priceTxt.text = VehicalPrices[BusNumber].ToString();
 
             }
             else if (BusNumber == 1)
@@ -156,13 +156,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
 
  }
@@ -179,13 +179,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 3)
@@ -199,13 +199,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 4)
@@ -218,13 +218,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 5)
@@ -237,13 +237,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 6)
@@ -256,13 +256,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 7)
@@ -275,13 +275,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
         }
@@ -302,13 +302,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 1)
@@ -322,13 +322,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 2)
@@ -342,13 +342,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 3)
@@ -362,13 +362,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 4)
@@ -381,13 +381,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 5)
@@ -400,13 +400,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 6)
@@ -419,13 +419,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
             else if (BusNumber == 7)
@@ -436,13 +436,13 @@ public class VehicalSelection : MonoBehaviour
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
                 else
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
-                    priceTxt.text = VehicalPrices[(int)BusNumber].ToString();
+                    priceTxt.text = VehicalPrices[BusNumber].ToString();
                 }
             }
         }
@@ -453,9 +453,9 @@ public class VehicalSelection : MonoBehaviour
             // leave 500.
             playercoins = PlayerPrefs.GetInt("PlayerCoins");
         print(BusNumber);
-            if (playercoins >= VehicalPrices[(int)BusNumber])
+            if (playercoins >= VehicalPrices[BusNumber])
             {
-                playercoins -= VehicalPrices[(int)BusNumber];
+                playercoins -= VehicalPrices[BusNumber];
 
                 PlayerPrefs.SetInt("PlayerCoins", playercoins);
                 // MainUtill.Update picks this up on the next frame and plays the purchase sound.
