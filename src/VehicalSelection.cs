@@ -45,7 +45,7 @@ public class VehicalSelection : MonoBehaviour
     bool Inc;
     bool Dec;
 
-    string ss="";
+    string ownershipKey="";
 
 	public GameObject animatedLoading;
 
@@ -151,8 +151,8 @@ public class VehicalSelection : MonoBehaviour
 
                 // Each bus has an ownership key of "V" + index + "L", for example "V3L" for bus 3.
                 // A value of 1 means owned; 0 means locked and for sale.
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(false);
                     UnlockBtn.SetActive(false);
@@ -173,9 +173,9 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
+                ownershipKey = "V" + BusNumber + "L";
 
-                if (PlayerPrefs.GetInt(ss) == 0)
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -193,9 +193,9 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
+                ownershipKey = "V" + BusNumber + "L";
 
-                if (PlayerPrefs.GetInt(ss) == 0)
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -213,8 +213,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -232,8 +232,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -251,8 +251,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -270,8 +270,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber--;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -297,8 +297,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -316,9 +316,9 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
+                ownershipKey = "V" + BusNumber + "L";
 
-                if (PlayerPrefs.GetInt(ss) == 0)
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -336,9 +336,9 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
+                ownershipKey = "V" + BusNumber + "L";
 
-                if (PlayerPrefs.GetInt(ss) == 0)
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -356,9 +356,9 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
+                ownershipKey = "V" + BusNumber + "L";
 
-                if (PlayerPrefs.GetInt(ss) == 0)
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -376,8 +376,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -395,8 +395,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -414,8 +414,8 @@ public class VehicalSelection : MonoBehaviour
                 Busues[BusNumber].SetActive(false);
                 BusNumber++;
                 Busues[BusNumber].SetActive(true);
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
@@ -431,8 +431,8 @@ public class VehicalSelection : MonoBehaviour
             else if (BusNumber == 7)
             {
                 // At the last bus the index stays at 7; only the lock and price are refreshed.
-                ss = "V" + BusNumber + "L";
-                if (PlayerPrefs.GetInt(ss) == 0)
+                ownershipKey = "V" + BusNumber + "L";
+                if (PlayerPrefs.GetInt(ownershipKey) == 0)
                 {
                     Lock.SetActive(true);
                     UnlockBtn.SetActive(true);
