@@ -42,11 +42,11 @@ public class LevelSelection : MonoBehaviour
 
 
 		for (int i = 0; i < Buttons.Length; i++) {
-			LeanTween.scale(Buttons [i], new Vector3 (0, 0, 0), 0.2f);
+			LeanTween.scale(Buttons [i], Vector3.zero, 0.2f);
 		}
 
 		for (int i = 0; i < Buttons.Length; i++) {
-			LeanTween.scale(Buttons[i], new Vector3 (1f,1f,1f),0.2f);
+			LeanTween.scale(Buttons[i], Vector3.one,0.2f);
 		}
 
 	}
@@ -120,13 +120,13 @@ public class LevelSelection : MonoBehaviour
 		Panel1.SetActive (false);
 
 		for (int i = 0; i < Buttons.Length; i++) {
-			LeanTween.scale(Buttons [i], new Vector3 (0, 0, 0), 0.2f);
+			LeanTween.scale(Buttons [i], Vector3.zero, 0.2f);
 		}
 
 		Panel2.SetActive (true);
 
 		for (int i = 10; i < 20; i++) {
-			LeanTween.scale(Buttons[i], new Vector3 (1f,1f,1f),0.2f);
+			LeanTween.scale(Buttons[i], Vector3.one,0.2f);
 		}
 
 	}
@@ -139,13 +139,13 @@ public class LevelSelection : MonoBehaviour
 		Panel2.SetActive (false);
 
 		for (int i = 0; i < Buttons.Length; i++) {
-			LeanTween.scale(Buttons [i], new Vector3 (0, 0, 0), 0.2f);
+			LeanTween.scale(Buttons [i], Vector3.zero, 0.2f);
 		}
 
 		Panel1.SetActive (true);
 
 		for (int i = 0; i < 10; i++) {
-			LeanTween.scale(Buttons[i], new Vector3 (1f,1f,1f),0.2f);
+			LeanTween.scale(Buttons[i], Vector3.one,0.2f);
 		}
 	}
 

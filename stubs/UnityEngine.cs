@@ -155,7 +155,7 @@ namespace UnityEngine
 		readonly List<Transform> children = new List<Transform>();
 		public Vector3 position;
 		public Quaternion rotation;
-		public Vector3 localScale = new Vector3(1, 1, 1);
+		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
 		{
@@ -183,6 +183,9 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
+
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
 		public Vector3(float x, float y, float z)
 		{
